@@ -105,8 +105,9 @@ public static class Scenes {
 	// target is its own collider.
 	static GameObject Target (TargetMove.TargetType type, int life, params string[] parts) {
 		var target = Engine.Prefab(type.ToString(), typeof(TargetMove));
-		target.GetComponent<TargetMove>().type = type;
-		target.GetComponent<TargetMove>().life = life;
+		var move = target.GetComponent<TargetMove>();
+		move.type = type;
+		move.life = life;
 		if (parts.Length == 0) {
 			target.AddComponent<Collider>();
 			return target;
