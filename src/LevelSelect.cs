@@ -9,8 +9,8 @@ public class LevelSelect : MonoBehaviour {
 	}
 	
 	void Update () {
-		// Removes the menu music once the fade-out is three quarters done.
-		if ( (LoadNextScene.textAlpha <= 0.25f) && LoadNextScene.loading ){
+		// Removes the menu music once, when the fade-out is three quarters done.
+		if ( (music != null) && (LoadNextScene.textAlpha <= 0.25f) && LoadNextScene.loading ){
 			Destroy (music.gameObject);
 		}
 	}

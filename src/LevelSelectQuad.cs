@@ -53,6 +53,8 @@ public class LevelSelectQuad : MonoBehaviour {
 	}
 	
 	void OnMouseDown () {
+		// Taps are ignored during a running fade, so only the first chosen stage is queued.
+		if (LoadNextScene.loading) { return; }
 		// levelPlaying is set before the load so the next scene reads the chosen stage.
 		_PlayerStats.levelPlaying = thisStage;
 		LoadNextScene.Load(thisScene);

@@ -55,7 +55,7 @@ public class GameTests {
 		Assert.Equal("locked", Find("Stage03").GetComponent<Renderer>().material.name);
 		Run("click Stage03");
 		Assert.False(LoadNextScene.loading);
-		Run("click Stage02", "wait 2.2");
+		Run("click Stage02", "click Stage01", "wait 2.2");
 		Assert.Equal(1, _PlayerStats.levelPlaying);
 		Assert.Equal("Stage02", Application.loadedLevelName);
 	}
