@@ -10,11 +10,11 @@ public class LoadNextScene : MonoBehaviour {
 	
 	private float currentAlpha;
 	private float darkAlpha;
-	private Material currentColor;
+	private Material myMaterial;
 	
 	void Start () {
 		currentAlpha = 1f;
-		currentColor = GetComponent<Renderer>().material;
+		myMaterial = GetComponent<Renderer>().material;
 		loading = false;
 		showingStats = false;
 	}
@@ -50,7 +50,7 @@ public class LoadNextScene : MonoBehaviour {
 		
 		// textAlpha is the inverse of the cover, so every OnGUI label fades with the scene.
 		textAlpha = 1f-currentAlpha;
-		currentColor.color = new Color (1f, 1f, 1f, currentAlpha);
+		myMaterial.color = new Color (1f, 1f, 1f, currentAlpha);
 		darkQuad.material.color = new Color (1f, 1f, 1f, darkAlpha);
 	}
 	
